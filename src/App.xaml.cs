@@ -45,7 +45,7 @@ namespace FnHotkeyWidget
         /// <summary>
         /// 窗口声明
         /// </summary>
-        private const Int32 SW_SHOWNOMAL = 1;
+        private const Int32 SW_SHOWNORMAL = 1;
    
         [DllImport("User32.dll")]
         [DefaultDllImportSearchPaths(DllImportSearchPath.System32)]
@@ -61,7 +61,7 @@ namespace FnHotkeyWidget
         {
 
             // Value 1 restores a minimized window before it is brought to the front.
-            ShowWindowAsync(instance.MainWindowHandle, SW_SHOWNOMAL);
+            ShowWindowAsync(instance.MainWindowHandle, SW_SHOWNORMAL);
             SetForegroundWindow(instance.MainWindowHandle);
         }
 
