@@ -28,7 +28,7 @@ namespace FnHotkeyWidget
            mutex = new Mutex(true, @"FnHotkeyWidget", out bool result);
            if (!result)
            {
-               var process = RuningInstance();
+               var process = RunningInstances();
 
                if (process != null && process.Count() > 0)
                {
@@ -68,7 +68,7 @@ namespace FnHotkeyWidget
         /// <summary>
         /// 查找指定进行名称的进程集合
         /// </summary>
-        static Process[] RuningInstance()
+        static Process[] RunningInstances()
         {
             Process currentProcess = Process.GetCurrentProcess();
             // Matches by process name and leaves out this process itself.
