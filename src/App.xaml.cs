@@ -24,15 +24,15 @@ namespace FnHotkeyWidget
 
         private void App_Startup(object sender, StartupEventArgs e)
         {
-           // result is false when another copy already holds this named mutex.
-           mutex = new Mutex(true, @"FnHotkeyWidget", out bool result);
-           if (!result)
+           // createdNew is false when another copy already holds this named mutex.
+           mutex = new Mutex(true, @"FnHotkeyWidget", out bool createdNew);
+           if (!createdNew)
            {
-               var process = RunningInstances();
+               var processes = RunningInstances();
 
-               if (process != null && process.Count() > 0)
+               if (processes != null && processes.Count() > 0)
                {
-                   Array.ForEach(process, x =>
+                   Array.ForEach(processes, x =>
                    {
                        HandleRunningInstance(x);
                    });
